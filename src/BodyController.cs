@@ -6,7 +6,6 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Single instance that survives scene loads and acts on whichever figure Body currently points to.

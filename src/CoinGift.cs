@@ -3,7 +3,6 @@
  * Handle a click event.
  */
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class CoinGift : MonoBehaviour

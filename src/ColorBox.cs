@@ -1,6 +1,5 @@
 using GoogleMobileAds.Api;
 using System.Linq;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 

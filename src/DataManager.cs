@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Holds static game data loaded from Resources and the player's state persisted under

@@ -14,10 +14,13 @@ public class GiftManager : Singleton<GiftManager>
 
     private void Start()
     {
+        SpawnTimer = new System.Timers.Timer { Interval = 120000, AutoReset = false };
+        SpawnTimer.Elapsed += OnTimerElapsed;
+        SpawnTimer.Start();
     }
 
     /// <summary>
-    /// The timer is stopped once it fires; nothing here restarts it.
+    /// The timer is stopped once it fires; CoinGift.OnDisable restarts it.
     /// </summary>
     private void Update()
     {

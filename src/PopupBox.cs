@@ -8,8 +8,9 @@ public class PopupBox : MonoBehaviour
 
     private void OnEnable()
     {
-        // The button starts disabled every time the popup opens.
+        // The button starts disabled every time the popup opens, and is enabled a second later.
         TriggerBtn.interactable = false;
+        StartCoroutine(DelayInteraction());
 
     }
 

@@ -1,4 +1,3 @@
-using Jc;
 using System;
 using System.IO;
 using System.Collections.Generic;

@@ -17,6 +17,7 @@ public class UIPopupBoxAd : MonoBehaviour
     void Start()
     {
         Price = 5;
+        ShowData();
     }
 
     public void ShowData()

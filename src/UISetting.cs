@@ -1,4 +1,3 @@
-using Jc;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;

@@ -33,6 +33,7 @@ public class UmengManager : MonoBehaviour
                 "Clicks_OrnamentItem",
                 "Clicks_DecorationItem"
             };
+        CreateAnalysisDataDic();
     }
 
     private void InitKeyId()

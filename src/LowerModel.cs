@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Lower (21), a separate: putting it on takes the dress off (see DressModel).
+/// </summary>
+public class LowerModel : UnitModel
+{
+    public override void Load(Transform body)
+    {
+        base.Load(body);
+        BodyController.Instance.ResetSlot(body.Find("Clothes/Dress"));
+    }
+
+    public override void AddToTemplate(Template template)
+    {
+        base.AddToTemplate(template);
+        template.Dress = null;
+    }
+}
