@@ -51,9 +51,18 @@ public class Host
         while (Time.time < end);
     }
 
+    /// <summary>A scene path; a part "#N" is the N-th child, for objects that share a name.</summary>
     public static GameObject Find(string path)
     {
-        return Engine.Find(path) ?? throw new ArgumentException("No object at " + path);
+        var parts = path.Split('/');
+        var t = Engine.Find(parts[0])?.transform;
+        foreach (var part in parts.Skip(1))
+        {
+            if (t == null)
+                break;
+            t = part.StartsWith("#") ? t.GetChild(int.Parse(part.Substring(1))) : t.Find(part);
+        }
+        return t == null ? throw new ArgumentException("No object at " + path) : t.gameObject;
     }
 
     /// <summary>A click is two frames, as on a device: the press frame, then the release frame.</summary>
@@ -81,29 +90,31 @@ public class Host
         var args = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (args.Length == 0)
             return true;
-        float Num(int i) => float.Parse(args[i], CultureInfo.InvariantCulture);
-        string path = args.Length > 1 ? args[1] : null;
+        // Paths may hold spaces ("Scroll View"): the numbers of drag and scroll are the last words.
+        int numbers = args[0] == "drag" ? 2 : args[0] == "scroll" ? 1 : 0;
+        string path = string.Join(" ", args.Skip(1).Take(args.Length - 1 - numbers));
+        float Last(int fromEnd) => float.Parse(args[args.Length - fromEnd], CultureInfo.InvariantCulture);
         switch (args[0])
         {
             case "click": Click(path); break;
             case "down": Down(path); break;
             case "up": Up(path, false); break;
-            case "drag": Engine.Drag(Find(path), new Vector2(Num(2), Num(3))); Frame(); break;
+            case "drag": Engine.Drag(Find(path), new Vector2(Last(2), Last(1))); Frame(); break;
             case "enter": Engine.Enter(Find(path)); Frame(); break;
             case "exit": Engine.Exit(Find(path)); Frame(); break;
             case "scroll":
                 var scroll = Find(path).GetComponent<ScrollRect>();
-                scroll.content.anchoredPosition += new Vector2(0, Num(2));
+                scroll.content.anchoredPosition += new Vector2(0, Last(1));
                 Engine.Guard(() => scroll.onValueChanged.Invoke(scroll.content.anchoredPosition));
                 Frame();
                 break;
             case "pinch":
-                var gesture = new Gesture { deltaPinch = Num(2) };
-                Engine.Guard(() => { if (path == "in") EasyTouch.RaisePinchIn(gesture); else EasyTouch.RaisePinchOut(gesture); });
+                var gesture = new Gesture { deltaPinch = Last(1) };
+                Engine.Guard(() => { if (args[1] == "in") EasyTouch.RaisePinchIn(gesture); else EasyTouch.RaisePinchOut(gesture); });
                 Frame();
                 break;
-            case "twist": Engine.Guard(() => EasyTouch.RaiseTwist(new Gesture { twistAngle = Num(1) })); Frame(); break;
-            case "wait": Wait(Num(1)); break;
+            case "twist": Engine.Guard(() => EasyTouch.RaiseTwist(new Gesture { twistAngle = Last(1) })); Frame(); break;
+            case "wait": Wait(Last(1)); break;
             case "focus": Engine.Focus(path == "on"); Frame(); break;
             case "pause": Engine.Pause(path == "on"); Frame(); break;
             case "show": Console.Write(Show(Find(path))); break;

@@ -73,9 +73,12 @@ public static class Scene
         return go.GetComponent<DOTweenAnimation>() ?? go.AddComponent<DOTweenAnimation>();
     }
 
+    /// <summary>Prefabs are active under an inactive holder, so they never wake and their copies start active.</summary>
+    private static GameObject prefabs;
+
     private static GameObject Prefab(string name, string resourcesPath, params Type[] types)
     {
-        var go = Node(name, (Transform)null, types);
+        var go = Node(name, prefabs.transform, types);
         if (resourcesPath != null)
             Resources.Register(resourcesPath, go);
         return go;
@@ -126,6 +129,7 @@ public static class Scene
     public static void Build()
     {
         // Prefabs
+        prefabs = Node("Prefabs", (Transform)null);
         var bodyPrefab = Body("Body", true);
         var redDot = Prefab("RedDot", null, typeof(Image));
         var flyingCoin = Prefab("FlyingCoin", null, typeof(Image), typeof(CoinFly));

@@ -95,20 +95,10 @@ namespace UnityEngine
             SendToAll("OnApplicationQuit", null);
         }
 
-        /// <summary>The root object by its name (active roots first), then the rest of the path.</summary>
-        public static GameObject Find(string path)
+        /// <summary>The root object by its name, active roots first.</summary>
+        public static GameObject Find(string name)
         {
-            var parts = path.Split(new[] { '/' }, 2);
-            var root = roots.Where(r => r.name == parts[0]).OrderBy(r => r.activeSelf ? 0 : 1).FirstOrDefault();
-            if (root == null || parts.Length == 1)
-                return root;
-            var t = root.transform.Find(parts[1]);
-            return t == null ? null : t.gameObject;
-        }
-
-        public static IEnumerable<GameObject> Roots
-        {
-            get { return roots.ToList(); }
+            return roots.Where(r => r.name == name).OrderBy(r => r.activeSelf ? 0 : 1).FirstOrDefault();
         }
 
         #region pointer
