@@ -22,8 +22,9 @@ public class CollectionMenu : MonoBehaviour
         Content = transform.Find("Scroll View/Viewport/Content");
         PicDir = Application.persistentDataPath + "/TemplatePics";
         DirectoryInfo root = new DirectoryInfo(PicDir);
-        // Loading in GetFiles order assumes the file order matches the TemplateMask children.
+        // Sorted by name, since GetFiles order is the file system's: TemplatePic{i} goes to TemplateMask{i}.
         FileInfo[] fileInfo = root.GetFiles("*.png");
+        System.Array.Sort(fileInfo, (a, b) => string.CompareOrdinal(a.Name, b.Name));
 
         for (int i = 0; i < fileInfo.Length; i++)
         {

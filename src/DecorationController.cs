@@ -39,6 +39,6 @@ public class DecorationController : MonoBehaviour
           
             }
         }
-        counter = 0;
+        counter = 1;
     }
 }

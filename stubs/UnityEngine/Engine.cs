@@ -204,15 +204,24 @@ namespace UnityEngine
                 Call(mb, "OnEnable");
         }
 
+        /// <summary>Called once go is inactive: go and the objects under it that were active in the hierarchy.</summary>
         internal static void Deactivate(GameObject go)
         {
-            foreach (var o in Subtree(go).Where(o => o.activeSelf).ToList())
+            foreach (var o in Subtree(go).Where(o => o == go || o.activeSelf && WasActiveUnder(o.transform.parent, go)).ToList())
                 foreach (var mb in o.components.OfType<MonoBehaviour>().ToList())
                 {
                     coroutines.RemoveAll(c => c.owner == mb);
                     if (mb.awoken && mb.enabled)
                         Call(mb, "OnDisable");
                 }
+        }
+
+        private static bool WasActiveUnder(Transform t, GameObject go)
+        {
+            for (; t.gameObject != go; t = t.parent)
+                if (!t.gameObject.activeSelf)
+                    return false;
+            return true;
         }
 
         internal static void Destroy(Object obj)
