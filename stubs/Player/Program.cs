@@ -20,6 +20,7 @@ public static class Program
                 platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[i + 1]);
         }
         var host = new Host(data, platform) { RealTime = true };
+        host.Frame();
         var lines = new BlockingCollection<string>();
         new Thread(() =>
         {

@@ -446,7 +446,12 @@ public static class Scene
         Btn(coinBox, "AddCoinBtn", uiGacha.OnGachaCoinBtnClick);
         uiGacha.RepeateRate = Label(gacha, "RepeateRate");
         var machine = Node("Machine", gacha);
-        Animator Anim(string name) => Node(name, machine, typeof(Animator), typeof(AudioSource), typeof(AnimController)).Get<Animator>();
+        Animator Anim(string name)
+        {
+            var go = Node(name, machine, typeof(Animator), typeof(AudioSource), typeof(AnimController));
+            go.Get<AudioSource>().clip = new AudioClip(name.ToLower());
+            return go.Get<Animator>();
+        }
         uiGacha.KnobAnimator = Anim("Knob");
         uiGacha.GachaPoolAnimator = Anim("Pool");
         uiGacha.GachaAnimator = Anim("Gacha");
@@ -466,8 +471,9 @@ public static class Scene
         prizeBox.NewPropImage = Node("NewPropImage", prize, typeof(Image)).Get<Image>();
         prizeBox.NewPropImage.gameObject.SetActive(false);
         prizeBox.ExtraBox = Node("ExtraBox", prize, typeof(AudioSource));
+        prizeBox.ExtraBox.Get<AudioSource>().clip = new AudioClip("extra");
         prizeBox.ExtraBox.SetActive(false);
-        Node("Kira", Node("Background", prize), typeof(AudioSource));
+        Node("Kira", Node("Background", prize), typeof(AudioSource)).Get<AudioSource>().clip = new AudioClip("kira");
         prize.SetActive(false);
         gacha.SetActive(false);
         Btn(rightUp, "GachaBtn", () => { game.OnGachaBtnClick(); gacha.SetActive(true); });

@@ -204,24 +204,20 @@ namespace UnityEngine
                 Call(mb, "OnEnable");
         }
 
-        /// <summary>Called once go is inactive: go and the objects under it that were active in the hierarchy.</summary>
+        /// <summary>OnDisable for go's components, then for those of its children that were active.</summary>
         internal static void Deactivate(GameObject go)
         {
-            foreach (var o in Subtree(go).Where(o => o == go || o.activeSelf && WasActiveUnder(o.transform.parent, go)).ToList())
-                foreach (var mb in o.components.OfType<MonoBehaviour>().ToList())
-                {
-                    coroutines.RemoveAll(c => c.owner == mb);
-                    if (mb.awoken && mb.enabled)
-                        Call(mb, "OnDisable");
-                }
-        }
-
-        private static bool WasActiveUnder(Transform t, GameObject go)
-        {
-            for (; t.gameObject != go; t = t.parent)
-                if (!t.gameObject.activeSelf)
-                    return false;
-            return true;
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+            {
+                coroutines.RemoveAll(c => c.owner == mb);
+                if (mb.awoken && mb.enabled)
+                    Call(mb, "OnDisable");
+            }
+            foreach (var child in go.transform.children.ToList())
+            {
+                if (child.gameObject.activeSelf)
+                    Deactivate(child.gameObject);
+            }
         }
 
         internal static void Destroy(Object obj)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -15,6 +16,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string Data = Path.Combine(Path.GetTempPath(), "avatar-tests", Guid.NewGuid().ToString("N"));
     protected Host Host;
+    private readonly List<Exception> errors = new List<Exception>();
 
     protected GameTest()
     {
@@ -24,6 +26,7 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts (or restarts) the game on the same data, and runs its first frame.</summary>
     protected void Start(RuntimePlatform platform = RuntimePlatform.Android)
     {
+        errors.AddRange(Engine.Errors);
         Host = new Host(Data, platform);
         Host.Frame();
     }
@@ -54,7 +57,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         UnityPurchasing.ApprovePurchases = false;
-        var errors = Engine.Errors.ToArray();
+        errors.AddRange(Engine.Errors);
         Engine.Reset();
         Directory.Delete(Data, true);
         Assert.Empty(errors);
