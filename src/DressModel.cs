@@ -9,9 +9,9 @@ public class DressModel : UnitModel
     public override void Load(Transform body)
     {
         base.Load(body);
-        BodyController.Instance.ResetSlot(body.Find("Clothes/Upper"));
-        BodyController.Instance.ResetSlot(body.Find("Clothes/Lower"));
-        BodyController.Instance.ResetSlot(body.Find("Clothes/Pants"));
+        BodyController.Instance.ResetSlot(BodyController.Instance.UpperTran);
+        BodyController.Instance.ResetSlot(BodyController.Instance.LowerTran);
+        BodyController.Instance.ResetSlot(BodyController.Instance.PantsTran);
     }
 
     public override void AddToTemplate(Template template)

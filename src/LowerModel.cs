@@ -8,7 +8,7 @@ public class LowerModel : UnitModel
     public override void Load(Transform body)
     {
         base.Load(body);
-        BodyController.Instance.ResetSlot(body.Find("Clothes/Dress"));
+        BodyController.Instance.ResetSlot(BodyController.Instance.DressTran);
     }
 
     public override void AddToTemplate(Template template)

@@ -13,22 +13,18 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        LinuxPlayer,
         Android,
         IPhonePlayer
     }
 
     public enum SystemLanguage
     {
-        ChineseSimplified,
-        English,
-        Japanese
+        English
     }
 
     public enum TextureFormat
     {
-        RGB24,
-        RGBA32
+        RGB24
     }
 
     public static class Application
@@ -134,14 +130,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             store.Strings[key] = value;
-            Save();
-        }
-
-        public static void DeleteKey(string key)
-        {
-            store.Ints.Remove(key);
-            store.Floats.Remove(key);
-            store.Strings.Remove(key);
             Save();
         }
     }

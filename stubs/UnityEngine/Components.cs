@@ -105,12 +105,6 @@ namespace UnityEngine
                 }
             });
         }
-
-        public bool GetBool(string name)
-        {
-            bools.TryGetValue(name, out bool value);
-            return value;
-        }
     }
 
     public static class Input
