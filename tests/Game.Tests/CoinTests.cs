@@ -48,7 +48,9 @@ public class CoinTests : UiTest
     private string Spawn()
     {
         GiftManager.Instance.SpawnTimer.Interval = 1;
-        Thread.Sleep(100);
+        for (int i = 0; i < 200 && GiftManager.Instance.SpawnTimer.Enabled; i++)
+            Thread.Sleep(10);
+        Thread.Sleep(20);
         Host.Frame();
         return Enumerable.Range(0, 3).Select(i => "Canvas/GiftPos" + i).FirstOrDefault(p => Has(p, "CoinGift(Clone)"));
     }
