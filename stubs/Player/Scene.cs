@@ -33,6 +33,11 @@ public static class Scene
         return go;
     }
 
+    private static GameObject Root(string name, params Type[] types)
+    {
+        return Node(name, (Transform)null, types);
+    }
+
     private static GameObject Node(string name, GameObject parent, params Type[] types)
     {
         return Node(name, parent.transform, types);
@@ -62,15 +67,9 @@ public static class Scene
     private static Toggle Tog(GameObject parent, string name, ToggleGroup group)
     {
         var toggle = Node(name, parent, typeof(Toggle)).Get<Toggle>();
-        Node("Background/Checkmark".Split('/')[0], toggle.gameObject, typeof(Image));
-        Node("Checkmark", toggle.transform.Find("Background").gameObject, typeof(Image));
+        Node("Checkmark", Node("Background", toggle.gameObject, typeof(Image)), typeof(Image));
         toggle.group = group;
         return toggle;
-    }
-
-    private static DOTweenAnimation Tween(GameObject go)
-    {
-        return go.GetComponent<DOTweenAnimation>() ?? go.AddComponent<DOTweenAnimation>();
     }
 
     /// <summary>Prefabs are active under an inactive holder, so they never wake and their copies start active.</summary>
@@ -78,7 +77,7 @@ public static class Scene
 
     private static GameObject Prefab(string name, string resourcesPath, params Type[] types)
     {
-        var go = Node(name, prefabs.transform, types);
+        var go = Node(name, prefabs, types);
         if (resourcesPath != null)
             Resources.Register(resourcesPath, go);
         return go;
@@ -129,7 +128,7 @@ public static class Scene
     public static void Build()
     {
         // Prefabs
-        prefabs = Node("Prefabs", (Transform)null);
+        prefabs = Root("Prefabs");
         var bodyPrefab = Body("Body", true);
         var redDot = Prefab("RedDot", null, typeof(Image));
         var flyingCoin = Prefab("FlyingCoin", null, typeof(Image), typeof(CoinFly));
@@ -181,36 +180,32 @@ public static class Scene
         Node("ItemImage", Node("BackBox", getItem), typeof(Image));
 
         // Managers, DataManager first
-        var dataManager = Node("DataManager", (Transform)null, typeof(DataManager));
-        var audio = Node("AudioManager", (Transform)null, typeof(AudioManager));
+        var dataManager = Root("DataManager", typeof(DataManager));
+        var audio = Root("AudioManager", typeof(AudioManager));
         var audioManager = audio.Get<AudioManager>();
         audioManager.AudioEffects = AudioEffects.Select(n => new AudioClip(n)).ToArray();
         audioManager.EffectSource = Node("Effect", audio, typeof(AudioSource)).Get<AudioSource>();
         audioManager.BgmSource = Node("Bgm", audio, typeof(AudioSource)).Get<AudioSource>();
         audioManager.BgmSource.clip = new AudioClip("bgm");
         audioManager.BgmSource.loop = true;
-        var managers = new[]
-        {
-            dataManager, audio,
-            Node("AdManager", (Transform)null, typeof(AdManager)),
-            Node("UmengManager", (Transform)null, typeof(UmengManager)),
-            Node("JcManager", (Transform)null, typeof(JcManager)),
-            Node("IAPManager", (Transform)null, typeof(IAPManager), typeof(IAPRestorer)),
-            Node("GiftManager", (Transform)null, typeof(GiftManager)),
-            Node("ResourcesManager", (Transform)null, typeof(ResourcesManager)),
-            Node("LocialManager", (Transform)null, typeof(LocialManager)),
-            Node("GameManager", (Transform)null, typeof(GameManager)),
-            Node("DecorationController", (Transform)null, typeof(DecorationController))
-        };
-        managers[8].Get<LocialManager>().Language = SystemLanguage.English;
-        var decorationController = managers[10].Get<DecorationController>();
+        var ads = Root("AdManager", typeof(AdManager));
+        var umeng = Root("UmengManager", typeof(UmengManager));
+        var jc = Root("JcManager", typeof(JcManager));
+        var iap = Root("IAPManager", typeof(IAPManager), typeof(IAPRestorer));
+        var gift = Root("GiftManager", typeof(GiftManager));
+        var resources = Root("ResourcesManager", typeof(ResourcesManager));
+        var locial = Root("LocialManager", typeof(LocialManager));
+        var gameManager = Root("GameManager", typeof(GameManager));
+        var decoration = Root("DecorationController", typeof(DecorationController));
+        locial.Get<LocialManager>().Language = SystemLanguage.English;
+        var decorationController = decoration.Get<DecorationController>();
         decorationController.DecorationPrefabs = decorations;
         decorationController.ParentTrans = new[] { "Animal", "Goods", "Food", "Box", "Letter" }
-            .Select(n => Node(n, managers[10]).transform).ToArray();
+            .Select(n => Node(n, decoration).transform).ToArray();
 
-        var camera = Node("Main Camera", (Transform)null, typeof(Camera));
-        var background = Node("Background", (Transform)null, typeof(SpriteRenderer));
-        var character = Node("Character", (Transform)null, typeof(BodyController));
+        var camera = Root("Main Camera", typeof(Camera));
+        var background = Root("Background", typeof(SpriteRenderer));
+        var character = Root("Character", typeof(BodyController));
         var bodyController = character.Get<BodyController>();
         bodyController.BackgroundTran = background.transform;
         var firstBody = UnityEngine.Object.Instantiate(bodyPrefab, character.transform, false);
@@ -218,7 +213,7 @@ public static class Scene
         firstBody.Get<BodyDecorator>().IsInitial = true;
         bodyController.Body = firstBody.transform;
 
-        var templates = Node("TemplateController", (Transform)null, typeof(TemplateController));
+        var templates = Root("TemplateController", typeof(TemplateController));
         var templateCamera = Node("Camera", templates, typeof(Camera), typeof(TemplateCamera));
         templateCamera.Get<Camera>().pixelRect = new Rect(0, 0, 156, 297);
         var templateBody = Body("TemplateBody", false);
@@ -227,15 +222,15 @@ public static class Scene
         templates.Get<TemplateController>().BackgroundTran = Node("Background", templates, typeof(SpriteRenderer)).transform;
 
         // Canvas
-        var canvas = Node("Canvas", (Transform)null, typeof(GraphicRaycaster), typeof(CheckUIObject), typeof(CoinGroup), typeof(UIController));
+        var canvas = Root("Canvas", typeof(GraphicRaycaster), typeof(CheckUIObject), typeof(CoinGroup), typeof(UIController));
         var ui = canvas.Get<UIController>();
         var check = canvas.Get<CheckUIObject>();
         check.CanvasUI = canvas.Get<GraphicRaycaster>();
         check.CheckStr = "ColorBox";
         check.enabled = false;
         canvas.Get<CoinGroup>().FlyingCoinPrefab = flyingCoin;
-        managers[6].Get<GiftManager>().GiftPrefab = giftPrefab;
-        managers[6].Get<GiftManager>().SpawnPos = Enumerable.Range(0, 3).Select(i => Node("GiftPos" + i, canvas).transform).ToArray();
+        gift.Get<GiftManager>().GiftPrefab = giftPrefab;
+        gift.Get<GiftManager>().SpawnPos = Enumerable.Range(0, 3).Select(i => Node("GiftPos" + i, canvas).transform).ToArray();
         ui.BodyPrefab = bodyPrefab;
         ui.Character = character.transform;
 
@@ -338,10 +333,10 @@ public static class Scene
         var leftDown = Node("LeftDownBtns", fadeBtns, typeof(DOTweenAnimation));
         ui.LeftDownBtnsTween = leftDown.Get<DOTweenAnimation>();
         Btn(leftDown, "EditBtn", game.OnEditBtnClick);
-        game.ClearBtnTween = Tween(Btn(leftDown, "ClearBtn", game.OnClearBodyBtnClick).gameObject);
-        game.HelpBtnTween = Tween(Btn(leftDown, "HelpBtn", game.OnHelpBtnClick).gameObject);
+        game.ClearBtnTween = Btn(leftDown, "ClearBtn", game.OnClearBodyBtnClick).gameObject.AddComponent<DOTweenAnimation>();
+        game.HelpBtnTween = Btn(leftDown, "HelpBtn", game.OnHelpBtnClick).gameObject.AddComponent<DOTweenAnimation>();
         var commentBtn = Btn(leftDown, "CommentBtn", null);
-        game.CommentBtnTween = Tween(commentBtn.gameObject);
+        game.CommentBtnTween = commentBtn.gameObject.AddComponent<DOTweenAnimation>();
         var rightDown = Node("RightDownBtns", fadeBtns, typeof(DOTweenAnimation));
         ui.RightDownBtnsTween = rightDown.Get<DOTweenAnimation>();
         Btn(rightDown, "AddBtn", game.OnAddBtnClick);
@@ -480,8 +475,8 @@ public static class Scene
 
         // Shop
         var shop = Node("IAPPopupBox", canvas, typeof(UIIAPPopupBox));
-        managers[7].Get<ResourcesManager>().IapPopupBox = shop;
-        managers[7].Get<ResourcesManager>().RedDotPrefab = redDot;
+        resources.Get<ResourcesManager>().IapPopupBox = shop;
+        resources.Get<ResourcesManager>().RedDotPrefab = redDot;
         Label(shop, "Title", "txt_shop_title");
         var tabs = Node("TabContainer", shop, typeof(TabContainer));
         GameObject Item(GameObject parent, string name, string productId)
@@ -509,7 +504,7 @@ public static class Scene
         Btn(shop, "CloseBtn", () => { uiShop.OnCloseBtnClick(); shop.SetActive(false); });
         shop.SetActive(false);
 
-        foreach (var root in managers.Concat(new[] { camera, background, character, templates, canvas }))
+        foreach (var root in new[] { dataManager, audio, ads, umeng, jc, iap, gift, resources, locial, gameManager, decoration, camera, background, character, templates, canvas })
             root.SetActive(true);
         audioManager.BgmSource.Play();
     }
