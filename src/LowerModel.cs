@@ -1,19 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// Lower (21), a separate: putting it on takes the dress off (see DressModel).
+/// Lower (21), a separate.
 /// </summary>
-public class LowerModel : UnitModel
+public class LowerModel : SeparateModel
 {
-    public override void Load(Transform body)
-    {
-        base.Load(body);
-        BodyController.Instance.ResetSlot(BodyController.Instance.DressTran);
-    }
-
-    public override void AddToTemplate(Template template)
-    {
-        base.AddToTemplate(template);
-        template.Dress = null;
-    }
 }

@@ -1,19 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// Upper (20), a separate: putting it on takes the dress off (see DressModel).
+/// Upper (20), a separate.
 /// </summary>
-public class UpperModel : UnitModel
+public class UpperModel : SeparateModel
 {
-    public override void Load(Transform body)
-    {
-        base.Load(body);
-        BodyController.Instance.ResetSlot(BodyController.Instance.DressTran);
-    }
-
-    public override void AddToTemplate(Template template)
-    {
-        base.AddToTemplate(template);
-        template.Dress = null;
-    }
 }
