@@ -121,7 +121,7 @@ public class BodyController : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         InitialTemplate = DataManager.Instance.InitialTemplate;
-        CurrentBackground = InitialTemplate.Background;
+        CurrentBackground = DataManager.Instance.LateTemplate.Background;
     }
 
     /// <summary>

@@ -102,8 +102,10 @@ public class ThirMenu : MonoBehaviour
             recorder.SelectedProps.Remove(category);
             return;
         }
-        unit.Load(body);
         unit.AddToTemplate(body.GetComponent<BodyDecorator>().BodyTemplate);
+        // Loaded from the template, which empties every slot first, so no dye of the prop before
+        // stays on screen that the template does not hold.
+        body.GetComponent<BodyDecorator>().BodyTemplate.Load(body, null);
         recorder.SelectedProps[category] = unit.Id;
 
         // Sprite swatches come from the lumps, dye swatches from the second item, as ColorBox

@@ -135,7 +135,7 @@ public static class Scene
         var giftPrefab = Prefab("CoinGift", null, typeof(Image), typeof(Button), typeof(CoinGift));
         var thirItem = Prefab("ThirItem", null, typeof(Image), typeof(Button));
         Node("Icon", thirItem, typeof(Image));
-        Btn(thirItem, "LockedMask", null).gameObject.SetActive(false);
+        Node("LockedMask", thirItem, typeof(Image)).SetActive(false);
         var lump = Prefab("Lump", null);
         Btn(lump, "LockedMask", null).gameObject.SetActive(false);
         var lumpToggle = Node("Toggle", lump, typeof(Toggle));
@@ -465,7 +465,7 @@ public static class Scene
         prizeBox.PropImage = Node("PropImage", prize, typeof(Image)).Get<Image>();
         prizeBox.NewPropImage = Node("NewPropImage", prize, typeof(Image)).Get<Image>();
         prizeBox.NewPropImage.gameObject.SetActive(false);
-        prizeBox.ExtraBox = Node("ExtraBox", prize, typeof(AudioSource));
+        prizeBox.ExtraBox = Node("ExtraBox", gacha, typeof(AudioSource));
         prizeBox.ExtraBox.Get<AudioSource>().clip = new AudioClip("extra");
         prizeBox.ExtraBox.SetActive(false);
         Node("Kira", Node("Background", prize), typeof(AudioSource)).Get<AudioSource>().clip = new AudioClip("kira");

@@ -96,7 +96,7 @@ public class BodyTests : DressUpTest
     }
 
     [Fact]
-    public void BackgroundGoesToEveryBodyAndToBodiesAddedLater()
+    public void BackgroundGoesToEveryBodyAndToBodiesAddedLaterAlsoAfterARestart()
     {
         Click(Btns + "RightDownBtns/AddBtn");
         Open("Decoration", 5);
@@ -105,5 +105,13 @@ public class BodyTests : DressUpTest
         Click(Btns + "RightDownBtns/AddBtn");
         Host.Frame();
         Assert.All(Enumerable.Range(0, 3), i => Assert.Equal("450002", Look(i).Background.Id));
+
+        Engine.Focus(false);
+        Start();
+        Click(Btns + "RightDownBtns/AddBtn");
+        Host.Frame();
+        Engine.Focus(false);
+        Start();
+        Assert.Equal("450002", SpriteOf("Background"));
     }
 }

@@ -58,6 +58,16 @@ public class DressTests : DressUpTest
         Assert.Equal((Color)Resources.Load<EyeColorLump>("ColorLumps/Eye02").Base1, Get<SpriteRenderer>("Character/#0/Faces/Eye/RightEye/Base1").color);
         Assert.NotEqual(right, Get<SpriteRenderer>("Character/#0/Faces/Eye/RightEye/Base1").color);
         Assert.Equal(("ColorLumps/Eye04", "ColorLumps/Eye02"), (Look().Eye.LeftColor, Look().Eye.RightColor));
+
+        // Another skin and eye show what the saved look holds, before and after a restart.
+        Choose(1);
+        Open("Face", 0);
+        Choose(1);
+        string[] paths = { "Faces/Skin/Base", "Clothes/Outer/Pose/Base", "Faces/Eye/LeftEye/Base1", "Faces/Eye/RightEye/Base1" };
+        var shown = paths.Select(p => Get<SpriteRenderer>("Character/#0/" + p).color).ToArray();
+        Engine.Focus(false);
+        Start();
+        Assert.Equal(shown, paths.Select(p => Get<SpriteRenderer>("Character/#0/" + p).color));
     }
 
     [Fact]
@@ -82,7 +92,7 @@ public class DressTests : DressUpTest
     public void CoinPropUnlocksOnConfirmAndTooFewCoinsLeadToTheShop()
     {
         Open("Face", 0);
-        Choose(2);
+        Click(Items + "#2/LockedMask");
         const string Pay = "Canvas/PaymentConfirmPopupBox(Clone)/BacBox/";
         Assert.Equal("5", Get<Text>(Pay + "UnlockValueText").text);
         Host.Wait(1.1f);
@@ -95,7 +105,7 @@ public class DressTests : DressUpTest
         Assert.Equal("000003_base", SpriteOf("Character/#0/Faces/Skin/Base"));
 
         Open("Face", 4);
-        Choose(1);
+        Click(Items + "#1/LockedMask");
         Host.Wait(1.1f);
         Click("Canvas/InsufficientHintPopupBox(Clone)/BacBox/ConfirmBtn");
         Assert.True(On("Canvas/IAPPopupBox"));

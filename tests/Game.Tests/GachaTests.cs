@@ -82,11 +82,12 @@ public class GachaTests : UiTest
         Assert.Equal(0, Coins);
         Assert.Equal(1f, Charge);
         CloseBox();
-        Assert.True(On(Box + "/ExtraBox"));
+        Assert.True(Find(Gacha + "ExtraBox").activeInHierarchy);
         Assert.Equal(0f, Charge);
         Assert.Equal(0f, PlayerPrefs.GetFloat("ChargeProgress"));
         Host.Wait(2.5f);
         Assert.True(On(Box));
+        Assert.False(On(Gacha + "ExtraBox"));
         CloseBox();
 
         Assert.Equal("touch_free", Spr(Gacha + "TouchBtn"));
