@@ -49,7 +49,7 @@ public class ColorBox : MonoBehaviour {
         lumpContent = transform.Find("Scroll View/Viewport/Content");
         colorPath = Streategy.SelectLumps(unit.Id);     //ColorPath
         // Sprite swatches come first and dye swatches follow; offset is the number of sprite
-        // swatches, used to turn a sibling index into a dye index.
+        // swatches.
         colorLump = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump;     //ColorLump
         if (colorLump != null&&colorPath!=null)
         {
@@ -110,9 +110,9 @@ public class ColorBox : MonoBehaviour {
         Toggle toggle = Misc.GetActiveToggleFromGroup(group);
         if (colorLump != null && colorPath != null)
         {
-            // Sibling index below the sprite count means a sprite swatch, e.g. 3 sprites: indices
-            // 0 to 2 swap sprites and index 3 dyes ColorLump[0].
-            if (toggle.transform.parent.GetSiblingIndex() < colorPath.Length)
+            // A swatch whose id is among the sprite swatches swaps the sprite; the others dye. The
+            // id is used, not the sibling index, because unowned gacha swatches are left out.
+            if (colorPath.Any(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id))
             {
                 ChangeColor(toggle);    //ColorPath
             }
@@ -162,10 +162,9 @@ public class ColorBox : MonoBehaviour {
 
     private void DyeColor(Toggle toggle)
     {
-        // Indexing by position assumes no swatch before this one was skipped; a hidden gacha
-        // swatch would shift the result.
+        // Found by the swatch's id, so a hidden gacha swatch before this one does not shift it.
         string path = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex]
-                .ColorLump[toggle.transform.parent.GetSiblingIndex() - offset].ResPath;     //ColorLump
+                .ColorLump.Where(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id).Single().ResPath;     //ColorLump
         ColorLump colorLump = Resources.Load<ColorLump>(path);
         BodyController.Instance.Dye(colorLump);
         UnitModel unitColored = unit.Clone() as UnitModel;
@@ -176,10 +175,9 @@ public class ColorBox : MonoBehaviour {
 
     private void DyeEyeColor(Toggle toggle)
     {
-        // No offset here: eye swatches come from ColorLump only, at index equal to the sibling
-        // index.
+        // Eye swatches come from ColorLump only, found by the swatch's id.
         string path = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex]
-                .ColorLump[toggle.transform.parent.GetSiblingIndex()].ResPath;     //ColorLump
+                .ColorLump.Where(l => l.Id == toggle.GetComponent<IdentityTag>().IdentityInfo.Id).Single().ResPath;     //ColorLump
         EyeColorLump colorLump = Resources.Load<EyeColorLump>(path);
         BodyController.Instance.DyeEye(colorLump, dir);
         EyeModel eyeModel = unit as EyeModel;

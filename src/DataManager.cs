@@ -136,15 +136,12 @@ public class DataManager : MonoBehaviour
 
         #region use info file
 
-        // User data is seeded only when the Data directory is missing; if the directory exists but
-        // the file does not, DataUser stays unset.
-        if (Directory.Exists(DataDir))
+        // User data is seeded whenever the file is missing, also when the Data directory is left
+        // from an interrupted first run.
+        if (File.Exists(UserDataPath))
         {
-            if (File.Exists(UserDataPath))
-            {
-                var cipher = File.ReadAllText(UserDataPath);
-                DataUser = JsonMapper.ToObject<User>(Misc.AesDecrypt(cipher));
-            }
+            var cipher = File.ReadAllText(UserDataPath);
+            DataUser = JsonMapper.ToObject<User>(Misc.AesDecrypt(cipher));
         }
         else
         {

@@ -99,6 +99,15 @@ public class RuleTests1 : DressUpTest
         Assert.Equal(new[] { "20000302" }, SwatchIds());
         Click(Box + "#0/Toggle");
         Assert.Equal("20000302", SpriteOf("Character/#0/Clothes/Upper"));
+
+        DataManager.Instance.AddUserProp(new PropRecord("10000302", EUnlockType.Gacha));
+        Open("Hair", 0);
+        Choose(0);
+        Assert.Equal(new[] { "10000302", "Hair01", "Hair02", "Hair03", "Hair04" }, SwatchIds());
+        Click(Box + "#1/Toggle");
+        Assert.Equal(("ColorLumps/Hair01", "ColorLump"), (Look().Bangs.Color, Look().Bangs.ColorType));
+        Click(Box + "#4/Toggle");
+        Assert.Equal((Color)Resources.Load<ColorLump>("ColorLumps/Hair04").Basic, Get<SpriteRenderer>("Character/#0/Hair/Bangs/Base").color);
     }
 
     [Fact]

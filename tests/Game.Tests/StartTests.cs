@@ -20,5 +20,10 @@ public class StartTests : GameTest
         Assert.Equal("42", Get<UnityEngine.UI.Text>("Canvas/GamePanel/FadeBtns/LeftUpBtns/CoinText").text);
         Assert.False(Find("Canvas/GamePanel/GuidePanel").activeSelf);
         Assert.True(Find("Canvas/GamePanel/SigninPanel").activeSelf);
+
+        File.Delete(Path.Combine(Data, "Data/vbtufbse.aj"));
+        Start();
+        Assert.Equal("20", Get<UnityEngine.UI.Text>("Canvas/GamePanel/FadeBtns/LeftUpBtns/CoinText").text);
+        Assert.True(File.Exists(Path.Combine(Data, "Data/vbtufbse.aj")));
     }
 }
