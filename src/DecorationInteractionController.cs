@@ -40,11 +40,15 @@ public class DecorationInteractionController : InteractionController
 
         public override void OnPointerUp(PointerEventData eventData)
         {
-                // Only the owner releases the claim, so a stray pointer up from another object
-                // cannot free it.
+                // Only the owner releases the claim; a stray pointer up from another object is
+                // ignored, as its press was.
                 if (UIController.Instance.InteractorId == GetInstanceID())
                 {
                         UIController.Instance.InteractorId = 0;
+                }
+                else
+                {
+                        return;
                 }
                 Locked = false;
                 DeleteTriggerAnim.DOPlayBackwards();

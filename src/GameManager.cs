@@ -14,8 +14,8 @@ public class GameManager : Singleton<GameManager>
             if (DataManager.Instance.DataUser.SignDays == 0 && DataManager.Instance.DataUser.SignRound == 0)
                 return false;
             TimeSpan timeSpan = DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("SignDate", DateTime.Now.ToString()));
-            // TimeSpan.Days counts whole 24-hour periods, not calendar days, so signing at 23:00
-            // reads as signed until 23:00 the next day.
+            // SignDate holds only the day (UISigninPanel writes the short date, read as midnight),
+            // so a whole 24-hour span from it means a later calendar day.
             if (timeSpan.Days > 0)
                 return false;
             return true;

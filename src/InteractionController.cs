@@ -69,9 +69,14 @@ public class InteractionController : MonoBehaviour, IPointerDownHandler, IPointe
 
     public virtual void OnPointerUp(PointerEventData eventData)
     {
+        // A pointer up from another object than the one held is ignored, as its press was.
         if (UIController.Instance.InteractorId == GetInstanceID())
         {
             UIController.Instance.InteractorId = 0;
+        }
+        else
+        {
+            return;
         }
         Locked = false;
         BodyController.Instance.UnsubscribeFingerEvent();

@@ -39,9 +39,9 @@ public class LocialManager : Singleton<LocialManager>
         string[] lineArray = result.Split('\n');
         foreach (var item in lineArray)
         {
-            if (string.IsNullOrWhiteSpace(item) || item.Contains("#"))
+            if (string.IsNullOrWhiteSpace(item) || item.StartsWith("#"))
                 continue;
-            string[] tempArray = item.Split('=');
+            string[] tempArray = item.Split('=', 2);
             LangDic.Add(tempArray[0], tempArray[1]);
         }
     }

@@ -11,6 +11,7 @@ public class ObscurInteractor : MonoBehaviour, IPointerClickHandler
         private void OnEnable()
         {
                 // Clicks are ignored for DelayInteractSpan seconds after each enable.
+                canInteract = false;
                 StartCoroutine(InteractLingeringly());
         }
 

@@ -77,6 +77,9 @@ public class TextTimer : MonoBehaviour
         }
         else
         {
+            // A countdown still running from before the app lost focus is stopped, so it does not
+            // fire the timeout a second time.
+            StopAllCoroutines();
             OnTimerTimeOut();
         }
     }

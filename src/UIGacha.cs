@@ -67,6 +67,11 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
         AdManager.Instance.BannerView.Hide();
     }
 
+    private void OnDestroy()
+    {
+        EconomyManager.CoinServers.Remove(this);
+    }
+
     public void OnReturnBtnClick()
     {
         // Every button handler ignores input while the machine animation is running.
@@ -168,6 +173,8 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
 
     public void OnTouchAdBtnClick()
     {
+        if (IsAniming)
+            return;
         // Draws only after the rewarded-ad callback runs, treated as a free spin.
         Misc.RequestAd(() =>
         {

@@ -54,6 +54,11 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         });
     }
 
+    private void OnDestroy()
+    {
+        EconomyManager.CoinServers.Remove(this);
+    }
+
     #endregion
 
     #region 金币界面
@@ -61,8 +66,8 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
     public void OnCoinBtnClick()
     {
         AudioManager.Instance.PlayAudioEffect("audio_coin");
-        // A new listener is added on every click and none is ever removed, so the popup's
-        // OnInitialize collects one more listener each time it opens.
+        // A new listener is added on every click; the popup removes all its listeners when it
+        // closes (UIIAPPopupBox.OnDisable).
         Singleton<ResourcesManager>.Instance.IapPopupBox.GetComponent<UIIAPPopupBox>().OnInitialize.AddListener(tran => {
             // Moving the coin item to last sibling brings it to the front of the popup's layout.
             tran.Find("ItemCoin").SetAsLastSibling();
@@ -261,9 +266,8 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
 
         EncodedImg = Convert.ToBase64String(bytes);
         DateTime now = DateTime.Now;
-        // Date parts are not zero-padded. For example, 2 Jan 3:04:05 gives "CuteGirl…1234 5"-style
-        // digit runs, so different times can produce the same name and overwrite the file.
-        SharedImagFileName = string.Format("CuteGirl{0}{1}{2}{3}{4}{5}.png", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+        // Date parts are zero-padded, so different times never give the same name.
+        SharedImagFileName = string.Format("CuteGirl{0}{1:00}{2:00}{3:00}{4:00}{5:00}.png", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
 
         string filename;
         if (Application.isMobilePlatform)

@@ -79,6 +79,9 @@ public class UIHelpInfo : MonoBehaviour {
         // Resets the panel to the first page state so the next time it opens starts the same way.
         this.transform.position = initalPos;
         factor = 4;
+        // A page slide cut off by closing never gets to enable the arrows again.
+        RightArrowBtn.interactable = true;
+        LeftArrowBtn.interactable = true;
 
         if (Singleton<GameManager>.Instance.IsFirstRun)
         {

@@ -357,6 +357,11 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            coroutines.Where(c => c.owner == owner).ToList().ForEach(c => c.stopped = true);
+        }
+
         private static void Resume(Coroutine c)
         {
             if (c.stopped || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)

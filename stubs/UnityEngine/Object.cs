@@ -271,6 +271,11 @@ namespace UnityEngine
                 routine.stopped = true;
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);
