@@ -27,7 +27,7 @@ public class ColorBox : MonoBehaviour {
 
         // Category key is the two menu indices joined as text, e.g. 2 and 5 give "25".
         category = string.Empty + UIController.Instance.FirIndex + UIController.Instance.SecIndex ;
-        unit=Streategy.SelectProp(category, UIController.Instance.PropIdentity.Id) as UnitModel;
+        unit=Strategy.SelectProp(category, UIController.Instance.PropIdentity.Id) as UnitModel;
         dataItems = DataManager.Instance.DataItem;
         group = GetComponent<ToggleGroup>();
         Initialize();
@@ -47,7 +47,7 @@ public class ColorBox : MonoBehaviour {
     public void Initialize()
     {
         lumpContent = transform.Find("Scroll View/Viewport/Content");
-        colorPath = Streategy.SelectLumps(unit.Id);     //ColorPath
+        colorPath = Strategy.SelectLumps(unit.Id);     //ColorPath
         // Sprite swatches come first and dye swatches follow; offset is the number of sprite
         // swatches.
         colorLump = dataItems.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump;     //ColorLump

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Every prop, one list per category; Streategy picks the list by the category code, and
+/// Every prop, one list per category; Strategy picks the list by the category code, and
 /// DataManager.CreateDic keys the plain lists by theirs.
 /// </summary>
 public class Props

@@ -26,9 +26,9 @@ public class ThirMenu : MonoBehaviour
         }
         foreach (PropData propData in DataHandler.HandleUserData(category))
         {
-            SpawnItem(Streategy.SelectProp(category, propData.Id));
+            SpawnItem(Strategy.SelectProp(category, propData.Id));
         }
-        foreach (BaseModel prop in Streategy.SelectPropArray(category))
+        foreach (BaseModel prop in Strategy.SelectPropArray(category))
         {
             SpawnItem(prop);
         }
@@ -110,7 +110,7 @@ public class ThirMenu : MonoBehaviour
 
         // Sprite swatches come from the lumps, dye swatches from the second item, as ColorBox
         // shows them; with neither no box opens.
-        ColorRes[] colorPath = Streategy.SelectLumps(unit.Id);
+        ColorRes[] colorPath = Strategy.SelectLumps(unit.Id);
         ColorRes[] colorLump = DataManager.Instance.DataItem.FirItems[UIController.Instance.FirIndex].SecItems[UIController.Instance.SecIndex].ColorLump;
         if (unit is EyeModel)
         {

@@ -13,17 +13,17 @@ public class RuleTests1 : DressUpTest
         Find(Box.TrimEnd('/')).transform.Cast<Transform>().Select(s => s.Find("Toggle").GetComponent<IdentityTag>().IdentityInfo.Id).ToArray();
 
     [Fact]
-    public void StreategyGivesNullForUnknownCategoriesListsDefaultAndCoinPropsAndMatchesLumpsBySubstring()
+    public void StrategyGivesNullForUnknownCategoriesListsDefaultAndCoinPropsAndMatchesLumpsBySubstring()
     {
-        Assert.Null(Streategy.SelectProp("46", "460001"));
-        Assert.Null(Streategy.SelectPropArray("07"));
-        Assert.Equal(new[] { "000001", "000002", "000003" }, Ids(Streategy.SelectPropArray("00")));
-        Assert.Equal(new[] { "010001", "010002" }, Ids(Streategy.SelectPropArray("01")));
-        Assert.Equal(new[] { "450001", "450002", "450003" }, Ids(Streategy.SelectPropArray("45")));
-        Assert.IsType<EyeModel>(Streategy.SelectProp("02", "020003"));
-        Assert.Equal(new[] { "20000301", "20000302" }, Streategy.SelectLumps("200003").Select(l => l.Id));
-        Assert.Equal(new[] { "10000101", "11000101", "20000101" }, Streategy.SelectLumps("000101").Select(l => l.Id));
-        Assert.Empty(Streategy.SelectLumps("210001"));
+        Assert.Null(Strategy.SelectProp("46", "460001"));
+        Assert.Null(Strategy.SelectPropArray("07"));
+        Assert.Equal(new[] { "000001", "000002", "000003" }, Ids(Strategy.SelectPropArray("00")));
+        Assert.Equal(new[] { "010001", "010002" }, Ids(Strategy.SelectPropArray("01")));
+        Assert.Equal(new[] { "450001", "450002", "450003" }, Ids(Strategy.SelectPropArray("45")));
+        Assert.IsType<EyeModel>(Strategy.SelectProp("02", "020003"));
+        Assert.Equal(new[] { "20000301", "20000302" }, Strategy.SelectLumps("200003").Select(l => l.Id));
+        Assert.Equal(new[] { "10000101", "11000101", "20000101" }, Strategy.SelectLumps("000101").Select(l => l.Id));
+        Assert.Empty(Strategy.SelectLumps("210001"));
     }
 
     [Fact]

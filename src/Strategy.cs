@@ -8,36 +8,36 @@ using UnityEngine.UI;
 /// Maps two-digit category codes to item lists in DataManager. SelectProp and SelectPropArray must
 /// list the same codes, or a category resolves in one and fails in the other.
 /// </summary>
-public class Streategy
+public class Strategy
 {
     /// <summary>
     /// Returns the one item with this Id in the category. Single() throws if no item or more than
     /// one item has that Id. An unlisted category returns null.
     /// </summary>
-    public static BaseModel SelectProp(string category, string Id)
+    public static BaseModel SelectProp(string category, string id)
     {
         switch (category)
         {
             case "00":
-                return DataManager.Instance.DataProps.SkinList.Where((SkinModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.SkinList.Where((SkinModel prop) => prop.Id == id).Single();
             case "02":
-                return DataManager.Instance.DataProps.EyeList.Where((EyeModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.EyeList.Where((EyeModel prop) => prop.Id == id).Single();
             case "20":
-                return DataManager.Instance.DataProps.UpperList.Where((UpperModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.UpperList.Where((UpperModel prop) => prop.Id == id).Single();
             case "10":
-                return DataManager.Instance.DataProps.BangsList.Where((HairModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.BangsList.Where((HairModel prop) => prop.Id == id).Single();
             case "11":
-                return DataManager.Instance.DataProps.BackList.Where((HairModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.BackList.Where((HairModel prop) => prop.Id == id).Single();
             case "12":
-                return DataManager.Instance.DataProps.OtherList.Where((HairModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.OtherList.Where((HairModel prop) => prop.Id == id).Single();
             case "21":
-                return DataManager.Instance.DataProps.LowerList.Where((LowerModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.LowerList.Where((LowerModel prop) => prop.Id == id).Single();
             case "22":
-                return DataManager.Instance.DataProps.PantsList.Where((PantsModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.PantsList.Where((PantsModel prop) => prop.Id == id).Single();
             case "23":
-                return DataManager.Instance.DataProps.DressList.Where((DressModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.DressList.Where((DressModel prop) => prop.Id == id).Single();
             case "24":
-                return DataManager.Instance.DataProps.OuterList.Where((OuterModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.OuterList.Where((OuterModel prop) => prop.Id == id).Single();
             case "01":
             case "03":
             case "04":
@@ -53,23 +53,23 @@ public class Streategy
             case "35":
                 // These codes share one dictionary keyed by the code itself; a code listed here
                 // but missing from Category_ListDic throws KeyNotFoundException.
-                return DataManager.Instance.Category_ListDic[category].Where((UnitModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.Category_ListDic[category].Where((UnitModel prop) => prop.Id == id).Single();
 
             // Decoration
             case "40":
-                return DataManager.Instance.DataProps.AnimalList.Where((DecorationModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.AnimalList.Where((DecorationModel prop) => prop.Id == id).Single();
             case "41":
-                return DataManager.Instance.DataProps.GoodsList.Where((DecorationModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.GoodsList.Where((DecorationModel prop) => prop.Id == id).Single();
             case "42":
-                return DataManager.Instance.DataProps.FoodList.Where((DecorationModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.FoodList.Where((DecorationModel prop) => prop.Id == id).Single();
             case "43":
-                return DataManager.Instance.DataProps.BoxList.Where((DecorationModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.BoxList.Where((DecorationModel prop) => prop.Id == id).Single();
             case "44":
-                return DataManager.Instance.DataProps.LetterList.Where((DecorationModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.LetterList.Where((DecorationModel prop) => prop.Id == id).Single();
 
             // Background
             case "45":
-                return DataManager.Instance.DataProps.BackgroundList.Where((BackgroundModel prop) => prop.Id == Id).Single();
+                return DataManager.Instance.DataProps.BackgroundList.Where((BackgroundModel prop) => prop.Id == id).Single();
         }
         return null;
     }
@@ -173,8 +173,8 @@ public class Streategy
     /// </summary>
     public static ColorRes[] SelectLumps(string propId)
     {
-        IEnumerable<ColorRes> Lumps = DataManager.Instance.DataLumps.LumpList.Where((ColorRes lump) => lump.Id.Contains(propId));
-        return Lumps.ToArray();
+        IEnumerable<ColorRes> lumps = DataManager.Instance.DataLumps.LumpList.Where((ColorRes lump) => lump.Id.Contains(propId));
+        return lumps.ToArray();
     }
 
 }
