@@ -8,9 +8,9 @@ public class BackgroundModel : UnitModel
     /// <summary>
     /// Only the SpriteRenderer's sprite is set; ResPath must point to a Sprite.
     /// </summary>
-    public override void Load(Transform backgrounTran)
+    public override void Load(Transform backgroundTran)
     {
-        backgrounTran.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(ResPath);
+        backgroundTran.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(ResPath);
     }
 
     public override void Unload(Transform body)

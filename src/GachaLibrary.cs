@@ -48,7 +48,7 @@ public class GachaLibrary
     /// <summary>
     /// Compare the amount of owned gacha item with total gacha item amount.
     /// </summary>
-    public string CalculateRepateRate()
+    public string CalculateRepeatRate()
     {
         var propCount = DataManager.Instance.DataUser.OwnedPropList.Where(p => p.UnlockType == EUnlockType.Gacha).Count();
         var lumpCount = DataManager.Instance.DataUser.OwnedLumpList.Where(p => p.UnlockType == EUnlockType.Gacha).Count();
@@ -61,10 +61,10 @@ public class GachaLibrary
                      select new { g.Key, Count = g.Count() };
 
 
-        var groupcount = groups.Count();
+        var groupCount = groups.Count();
         // Each lump group replaces one prop count with its lump count. Example: 10 props and 3
         // lumps in 2 groups give 11, shown as "11/292".
-        var own = propCount - groupcount + lumpCount;
+        var own = propCount - groupCount + lumpCount;
 
         return own.ToString() + "/" + PropsTotal;
     }

@@ -50,20 +50,20 @@ public class IAPRestorer : MonoBehaviour
         // removed from the list that shows it, if that list exists.
         if (product.definition.payout.type == PayoutType.Other)
         {
-            DestoryPurchasedNonconsumeItem(product.definition.id);
+            DestroyPurchasedNonconsumeItem(product.definition.id);
         }
         else if (product.definition.payout.type == PayoutType.Resource)
         {
-            DestoryPurchasedPackItem(product.definition.id);
+            DestroyPurchasedPackItem(product.definition.id);
         }
     }
 
-    private void DestoryPurchasedNonconsumeItem(string id)
+    private void DestroyPurchasedNonconsumeItem(string id)
     {
-        var conatiner = FindObjectOfType<IAPItemContainer>();
-        if (conatiner)
+        var container = FindObjectOfType<IAPItemContainer>();
+        if (container)
         {
-            foreach (Transform item in conatiner.transform)
+            foreach (Transform item in container.transform)
             {
                 var iap = item.GetComponent<IAPItem>();
                 if (iap && iap.productId == id)
@@ -75,12 +75,12 @@ public class IAPRestorer : MonoBehaviour
         }
     }
 
-    private void DestoryPurchasedPackItem(string id)
+    private void DestroyPurchasedPackItem(string id)
     {
-        var conatiner = FindObjectOfType<IAPItemPackContainer>();
-        if (conatiner)
+        var container = FindObjectOfType<IAPItemPackContainer>();
+        if (container)
         {
-            foreach (Transform item in conatiner.transform)
+            foreach (Transform item in container.transform)
             {
                 var iap = item.GetComponent<IAPItem>();
                 if (iap && iap.productId == id)

@@ -12,10 +12,10 @@ public class ObscurInteractor : MonoBehaviour, IPointerClickHandler
         {
                 // Clicks are ignored for DelayInteractSpan seconds after each enable.
                 canInteract = false;
-                StartCoroutine(InteractLingeringly());
+                StartCoroutine(DelayInteraction());
         }
 
-        private IEnumerator InteractLingeringly()
+        private IEnumerator DelayInteraction()
         {
                 yield return new WaitForSeconds(DelayInteractSpan);
                 canInteract = true;

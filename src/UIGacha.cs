@@ -150,7 +150,7 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
             // Cleared before drawing so a second tap cannot take another free spin; the spawn time
             // restarts the touch timer.
             IsTimerFree = false;
-            DrawOptonally(EDrawOption.TimerFree);
+            DrawOptionally(EDrawOption.TimerFree);
             // UTC time as text in the current culture; whoever reads it back must parse with the
             // same format.
             PlayerPrefs.SetString("TouchTimerSpawnTime", System.DateTime.UtcNow.ToString());
@@ -158,7 +158,7 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
         }
         else if (DataManager.Instance.DataUser.GachaCoin >= 3)
         {
-            DrawOptonally(EDrawOption.Consumption);
+            DrawOptionally(EDrawOption.Consumption);
         }
         else if (DataManager.Instance.DataUser.GachaCoin < 3)
         {
@@ -178,11 +178,11 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
         // Draws only after the rewarded-ad callback runs, treated as a free spin.
         Misc.RequestAd(() =>
         {
-            DrawOptonally(EDrawOption.TimerFree);
+            DrawOptionally(EDrawOption.TimerFree);
         });
     }
 
-    public void DrawOptonally(EDrawOption option)
+    public void DrawOptionally(EDrawOption option)
     {
         // The prop is chosen before the animation starts; whoever ends the animation reads
         // RandomProp and clears IsAniming.
@@ -212,7 +212,7 @@ public class UIGacha : MonoBehaviour,IRefreshCoin
 
     public void RefreshData()
     {
-        RepeateRate.text = gachaLibrary.CalculateRepateRate();
+        RepeateRate.text = gachaLibrary.CalculateRepeatRate();
         EconomyManager.RefreshAllCoin();
     }
 

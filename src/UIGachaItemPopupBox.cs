@@ -81,7 +81,7 @@ public class UIGachaItemPopupBox : MonoBehaviour
             ExtraBox.GetComponent<AudioSource>().Play();
             chargeBar.ResetChargeBar();
             chargeBar.ChargeFull = false;
-            transform.parent.GetComponent<UIGacha>().DrawOptonally(EDrawOption.ExtraReward);
+            transform.parent.GetComponent<UIGacha>().DrawOptionally(EDrawOption.ExtraReward);
         }
         if (NewPropImage.gameObject.activeSelf)
         {

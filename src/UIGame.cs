@@ -32,7 +32,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
     private List<Transform> BodyList;
 
 
-    #region Start && Update && Awake && Destory
+    #region Start && Update && Awake && Destroy
 
     private void Start()
     {

@@ -9,7 +9,7 @@ public class UIHelpInfo : MonoBehaviour {
     public Button EndGuideBtn, LeftArrowBtn, RightArrowBtn;
 
     private RectTransform rectTran;
-    private Vector3 initalPos;
+    private Vector3 initialPos;
     /// <summary>
     /// One page is 720 units wide. factor runs from 0 to 4 and starts at 4, so only four steps back
     /// are possible.
@@ -22,7 +22,7 @@ public class UIHelpInfo : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         rectTran = this.transform as RectTransform;
-        initalPos = this.transform.position;
+        initialPos = this.transform.position;
         factor = 4;
 	}
     public void OnDirArrowBtnClick(int dir)
@@ -77,7 +77,7 @@ public class UIHelpInfo : MonoBehaviour {
     {
 
         // Resets the panel to the first page state so the next time it opens starts the same way.
-        this.transform.position = initalPos;
+        this.transform.position = initialPos;
         factor = 4;
         // A page slide cut off by closing never gets to enable the arrows again.
         RightArrowBtn.interactable = true;

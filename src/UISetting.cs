@@ -11,7 +11,7 @@ public class UISetting : MonoBehaviour
     public Toggle BgmToggle;
     [SerializeField]
     public Toggle EffectToggle;
-    #region Start && Update && Awake && Destory
+    #region Start && Update && Awake && Destroy
 
     // Use this for initialization
     void Start()
