@@ -18,8 +18,8 @@ public class CheckUIObject : MonoBehaviour {
         // in its name.
         if(Input.GetMouseButtonDown(0))
         {
-            List<RaycastResult> mgs=GetUIObject(Input.mousePosition);
-            foreach (var item in mgs)
+            List<RaycastResult> results=GetUIObject(Input.mousePosition);
+            foreach (var item in results)
             {
                 if (item.gameObject.name.Contains(CheckStr))
                 {

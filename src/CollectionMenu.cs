@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Disply the collected template images.
+/// Display the collected template images.
 /// </summary>
 public class CollectionMenu : MonoBehaviour
 {
@@ -14,29 +14,29 @@ public class CollectionMenu : MonoBehaviour
     [HideInInspector]
     public Transform Content;
 
-    string PicDir;
+    string picDir;
     int index;
 
     void Start()
     {
         Content = transform.Find("Scroll View/Viewport/Content");
-        PicDir = Application.persistentDataPath + "/TemplatePics";
-        DirectoryInfo root = new DirectoryInfo(PicDir);
+        picDir = Application.persistentDataPath + "/TemplatePics";
+        DirectoryInfo root = new DirectoryInfo(picDir);
         // Sorted by name, since GetFiles order is the file system's: TemplatePic{i} goes to TemplateMask{i}.
         FileInfo[] fileInfo = root.GetFiles("*.png");
         System.Array.Sort(fileInfo, (a, b) => string.CompareOrdinal(a.Name, b.Name));
 
         for (int i = 0; i < fileInfo.Length; i++)
         {
-            using (var fileStream = new FileStream(PicDir + "/" + fileInfo[i].Name, FileMode.Open))
+            using (var fileStream = new FileStream(picDir + "/" + fileInfo[i].Name, FileMode.Open))
             {
                 // One Read call may return fewer bytes than asked; the result is not checked.
-                byte[] yourBytes = new byte[fileStream.Length];
-                fileStream.Read(yourBytes, 0, yourBytes.Length);
+                byte[] bytes = new byte[fileStream.Length];
+                fileStream.Read(bytes, 0, bytes.Length);
                 // The starting size is replaced by the PNG's own size when LoadImage runs.
                 Texture2D texture = new Texture2D(156, 297);
                 string path = string.Format("TemplateMask{0}/TemplateBody", i);
-                texture.LoadImage(yourBytes);
+                texture.LoadImage(bytes);
                 texture.Apply();
                 Content.Find(path).GetComponent<Image>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
             }
@@ -67,7 +67,7 @@ public class CollectionMenu : MonoBehaviour
             }
         }
         // A clone is stored so later edits to the body do not change the saved slot.
-        templateList[index] = (bodyTemplate.Clone());
+        templateList[index] = bodyTemplate.Clone();
         bodyTemplate.Load(TemplateController.Instance.Body, TemplateController.Instance.BackgroundTran);
         TemplateController.Instance.ShowTemplate(index);
         DataManager.Instance.SaveTemplateLibrary();
@@ -98,11 +98,11 @@ public class CollectionMenu : MonoBehaviour
 
     private void SetBackground(BackgroundModel background)
     {
-        Transform bodys = BodyController.Instance.transform;
-        for (int i = 0; i < bodys.childCount; i++)
+        Transform bodies = BodyController.Instance.transform;
+        for (int i = 0; i < bodies.childCount; i++)
         {
             // The background is set on every body's template, not only the active one.
-            bodys.GetChild(i).GetComponent<BodyDecorator>().BodyTemplate.Background = background;
+            bodies.GetChild(i).GetComponent<BodyDecorator>().BodyTemplate.Background = background;
         }
     }
 }

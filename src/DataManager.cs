@@ -210,7 +210,7 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public bool AddUserProp(PropRecord pr)
     {
-        bool flag = false;
+        bool isNew = false;
         // Ids longer than six characters are treated as lumps; the first six characters name the
         // owning prop, e.g. "0312345" belongs to "031234".
         if (pr.Id.Length > 6)
@@ -233,11 +233,11 @@ public class DataManager : MonoBehaviour
                 // part they drew.
                 DataUser.OwnedPropList.Add(new PropRecord(propId, EUnlockType.Gacha));//当抽中的道具为零件时，若没有此部件，给予零件的同时，给予总体道具
                 PlayerPrefs.SetInt("late_" + propId, 1);
-                flag = true;
+                isNew = true;
             }
             else
             {
-                flag = false;
+                isNew = false;
                 seekProp.Count++;
             }
         }
@@ -248,15 +248,15 @@ public class DataManager : MonoBehaviour
             {
                 DataUser.OwnedPropList.Add(pr);
                 PlayerPrefs.SetInt("late_" + pr.Id, 1);
-                flag = true;
+                isNew = true;
             }
             else
             {
-                flag = false;
+                isNew = false;
                 seekProp.Count++;
             }
         }
-        return flag;
+        return isNew;
     }
 
     /// <summary>

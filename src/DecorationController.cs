@@ -16,12 +16,12 @@ public class DecorationController : MonoBehaviour
     public void SpawnDecoration (int index , Sprite sprite )
     {
        // Both arrays share one index, so they must line up.
-       GameObject g= Instantiate(DecorationPrefabs[index], ParentTrans[index]);
-        g.GetComponent<SpriteRenderer>().sprite = sprite;
+       GameObject decoration= Instantiate(DecorationPrefabs[index], ParentTrans[index]);
+        decoration.GetComponent<SpriteRenderer>().sprite = sprite;
         // Layer 3 stays at order 0, below everything; other items take 1, 2, 3… in spawn order.
-        if (index == 3) g.GetComponent<SpriteRenderer>().sortingOrder = 0;
+        if (index == 3) decoration.GetComponent<SpriteRenderer>().sortingOrder = 0;
         else {
-            g.GetComponent<SpriteRenderer>().sortingOrder =counter;
+            decoration.GetComponent<SpriteRenderer>().sortingOrder =counter;
             counter++;
         }
            

@@ -45,8 +45,8 @@ public class DeleteTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                 trashImage.localScale = Vector3.one;
 
                 // Still held means the pointer only passed over the zone; nothing is deleted.
-                InteractionController inputController = TargetObject.GetComponent<InteractionController>();
-                if (inputController && inputController.Locked)
+                InteractionController interactionController = TargetObject.GetComponent<InteractionController>();
+                if (interactionController && interactionController.Locked)
                 {
                         return;
                 }

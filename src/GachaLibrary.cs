@@ -37,10 +37,10 @@ public class GachaLibrary
                      select lump;
         if (result.Count() > 0)
         {
-            var tempIndex = UnityEngine.Random.Range(0, result.Count());
+            var lumpIndex = UnityEngine.Random.Range(0, result.Count());
 
-            var tempResults = result.ToArray();
-            return new PropRecord(tempResults[tempIndex].Id, tempResults[tempIndex].UnlockType);
+            var lumps = result.ToArray();
+            return new PropRecord(lumps[lumpIndex].Id, lumps[lumpIndex].UnlockType);
         }
         return new PropRecord(prop.Id, prop.UnlockType);
     }

@@ -63,25 +63,25 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     /// </summary>
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
     {
-        PurchaseProcessingResult PPR = PurchaseProcessingResult.Complete;
+        PurchaseProcessingResult result = PurchaseProcessingResult.Complete;
         //将购买请求告诉每个IAP服务对象
         foreach (var iap in IAPItemList)
         {
             if (iap.productId == e.purchasedProduct.definition.id)
             {
-                PPR = iap.ProcessPurchase(e);
+                result = iap.ProcessPurchase(e);
             }
         }
         GetComponent<IAPRestorer>().OnRestore(e.purchasedProduct);
         if (e.purchasedProduct.definition.type == ProductType.Consumable)
         {
-            PPR = PurchaseProcessingResult.Complete;
+            result = PurchaseProcessingResult.Complete;
         }
         else
         {
-            PPR = PurchaseProcessingResult.Pending;
+            result = PurchaseProcessingResult.Pending;
         }
-        return PPR;
+        return result;
     }
 
     public void InitiatePurchase(string productId)

@@ -93,9 +93,9 @@ public class InteractionController : MonoBehaviour, IPointerDownHandler, IPointe
 
         // Converts both current and previous screen points so the move matches the finger in world
         // units at any zoom.
-        Vector3 originalMousePos = Camera.main.ScreenToWorldPoint(eventData.position);
+        Vector3 currentMousePos = Camera.main.ScreenToWorldPoint(eventData.position);
         Vector3 previousMousePos = Camera.main.ScreenToWorldPoint(eventData.position - eventData.delta);
-        Vector3 offset = originalMousePos - previousMousePos;
+        Vector3 offset = currentMousePos - previousMousePos;
         transform.position += offset;
     }
 

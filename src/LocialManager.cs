@@ -5,7 +5,7 @@ using UnityEngine;
 public class LocialManager : Singleton<LocialManager>
 {
     public SystemLanguage Language;
-    private Dictionary<string, string> LangDic = new Dictionary<string, string>();
+    private Dictionary<string, string> langDic = new Dictionary<string, string>();
 
     /// <summary>
     /// Language is set in the inspector; its enum name selects the file under Resources/MultiLang.
@@ -24,7 +24,7 @@ public class LocialManager : Singleton<LocialManager>
     {
         // A missing key returns null.
         string value;
-        LangDic.TryGetValue(key, out value);
+        langDic.TryGetValue(key, out value);
         return value;
     }
 
@@ -41,8 +41,8 @@ public class LocialManager : Singleton<LocialManager>
         {
             if (string.IsNullOrWhiteSpace(item) || item.StartsWith("#"))
                 continue;
-            string[] tempArray = item.Split('=', 2);
-            LangDic.Add(tempArray[0], tempArray[1]);
+            string[] pair = item.Split('=', 2);
+            langDic.Add(pair[0], pair[1]);
         }
     }
 }

@@ -23,12 +23,12 @@ public class UIGachaItemPopupBox : MonoBehaviour
 
     private void OnEnable()
     {
-        var ranProp = uiGacha.RandomProp;
+        var randomProp = uiGacha.RandomProp;
 
         ExtraBox.SetActive(false);
 
         // isNew decides whether the new-item badge is shown.
-        var isNew = DataManager.Instance.AddUserProp(ranProp);
+        var isNew = DataManager.Instance.AddUserProp(randomProp);
         DataManager.Instance.SaveObjectToCipherText(DataManager.Instance.DataUser, 
             DataManager.Instance.UserDataPath);
 
@@ -37,22 +37,22 @@ public class UIGachaItemPopupBox : MonoBehaviour
         
         // Ids longer than six characters are looked up in the lump list, shorter ones in the prop
         // list.
-        if (ranProp.Id.Length > 6)
+        if (randomProp.Id.Length > 6)
         {
             path = (from l in DataManager.Instance.DataLumps.LumpList
-                    where l.Id == ranProp.Id
+                    where l.Id == randomProp.Id
                     select l).Single().ResPath;
         }
         else
         {
             path = (from p in DataManager.Instance.jsonPropData.PropDataList
-                    where p.Id == ranProp.Id
+                    where p.Id == randomProp.Id
                     select p).Single().ResPath;
         }
 
-        Sprite spriteImg = Resources.Load<Sprite>(path);
-        PropImage.GetComponent<RectTransform>().sizeDelta = new Vector2(spriteImg.rect.width, spriteImg.rect.height);
-        PropImage.sprite = spriteImg;
+        Sprite sprite = Resources.Load<Sprite>(path);
+        PropImage.GetComponent<RectTransform>().sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+        PropImage.sprite = sprite;
         
         if (AudioManager.Instance.EffectEnabled)
         {

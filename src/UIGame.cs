@@ -29,7 +29,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
     public string EncodedImg;
 
     private bool editSwitch;
-    private List<Transform> BodyList;
+    private List<Transform> bodyList;
 
 
     #region Start && Update && Awake && Destroy
@@ -38,7 +38,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
     {
         // The list is shared with UIController, so bodies added here are the same ones ResetBody
         // and other screens see.
-        BodyList = UIController.Instance.BodyList;
+        bodyList = UIController.Instance.BodyList;
         RefreshCoin();
         // Registers this screen so EconomyManager can push coin changes into CoinText.
         EconomyManager.CoinServers.Add(this);
@@ -157,13 +157,13 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
     public void OnAddBtnClick()
     {
         // There can be at most five bodies. Further clicks are ignored, and no sound plays.
-        if (BodyList.Count >= 5)
+        if (bodyList.Count >= 5)
         {
             return;
         }
-        if (BodyList.Count > 0)
+        if (bodyList.Count > 0)
         {
-            Transform preBody = BodyList[BodyList.Count - 1];
+            Transform preBody = bodyList[bodyList.Count - 1];
             GameObject body = Instantiate(BodyPrefab, Character, false) as GameObject;
 
             // Each new body is offset 0.3 from the last one, moving left once x is past 1 and
@@ -177,8 +177,8 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
                 body.transform.localPosition = new Vector3(preBody.localPosition.x + 0.3f, preBody.localPosition.y, preBody.localPosition.z);
             }
             // The sorting order equals the list index, so a newer body draws above the older ones.
-            body.GetComponent<SortingGroup>().sortingOrder = BodyList.Count;
-            BodyList.Add(body.transform);
+            body.GetComponent<SortingGroup>().sortingOrder = bodyList.Count;
+            bodyList.Add(body.transform);
             // Only a second or later body becomes the selected body here. The first one is added
             // without being selected.
             BodyController.Instance.Body = body.transform;
@@ -188,7 +188,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
             GameObject body = Instantiate(BodyPrefab, Character, false) as GameObject;
             body.transform.localPosition = Vector3.zero;
             body.GetComponent<SortingGroup>().sortingOrder = 0;
-            BodyList.Add(body.transform);
+            bodyList.Add(body.transform);
         }
         AudioManager.Instance.PlayAudioEffect("effect_add");
     }
@@ -238,7 +238,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         imageCom.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f), 100);
         SharePanel.SetActive(true);
 
-        string bodys = BodyList.Count.ToString();
+        string bodys = bodyList.Count.ToString();
         Umeng.Analytics.Event("PhotographTime", bodys + " avatar");
         AudioManager.Instance.PlayAudioEffect("effect_kaca");
     }

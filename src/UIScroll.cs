@@ -41,18 +41,18 @@ public class UIScroll : MonoBehaviour {
     }
 
     /// <summary>
-    /// This eases the content's y toward appr every frame and stops once it is within 0.1. It runs
+    /// This eases the content's y toward targetY every frame and stops once it is within 0.1. It runs
     /// only while isApproaching stays true.
     /// </summary>
-    private IEnumerator ApproachingTo(int appr)
+    private IEnumerator ApproachingTo(int targetY)
     {
         while(isApproaching)
         {
-            var inverto = Content.localPosition;
-            inverto.y = Mathf.Lerp(Content.localPosition.y, appr, approachSpeed * Time.deltaTime);
-            Content.localPosition = inverto;
+            var position = Content.localPosition;
+            position.y = Mathf.Lerp(Content.localPosition.y, targetY, approachSpeed * Time.deltaTime);
+            Content.localPosition = position;
                 
-            if (Mathf.Abs(Content.localPosition.y - appr) < 0.1f)
+            if (Mathf.Abs(Content.localPosition.y - targetY) < 0.1f)
             {
                 isApproaching = false;
             }
@@ -62,7 +62,7 @@ public class UIScroll : MonoBehaviour {
     #endregion
 
     #region 与Scroll相关
-    public void OnScrollThirContent(Vector2 test)
+    public void OnScrollThirContent(Vector2 normalizedPosition)
     {
         // Copies the scroll position so the duplicate content scrolls in step with the main
         // content.
