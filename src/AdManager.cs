@@ -186,7 +186,7 @@ public class AdManager : MonoBehaviour
         // Called when an ad request has successfully loaded.
         RewardedAd.OnAdLoaded += HandleRewardBasedVideoLoaded;
         // Called when an ad request failed to load.
-        RewardedAd.OnAdFailedToLoad += HandleRewardAdFailedToLoad; ;
+        RewardedAd.OnAdFailedToLoad += HandleRewardAdFailedToLoad;
         // Called when an ad is shown.
         RewardedAd.OnAdOpening += HandleRewardBasedVideoOpened;
         // Called when the user should be rewarded for interacting with the ad.

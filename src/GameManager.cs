@@ -62,7 +62,7 @@ public class GameManager : Singleton<GameManager>
     {
         get
         {
-            return PlayerPrefs.HasKey("NextRun") ? false : true;
+            return !PlayerPrefs.HasKey("NextRun");
         }
     }
 

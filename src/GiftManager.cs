@@ -6,7 +6,7 @@ public class GiftManager : Singleton<GiftManager>
 {
     public Transform[] SpawnPos;
     public GameObject GiftPrefab;
-    public System.Timers.Timer SpawnTimer;
+    public Timer SpawnTimer;
     /// <summary>
     /// Written by the timer thread and read in Update, so the spawn happens on the main thread.
     /// </summary>
@@ -14,7 +14,7 @@ public class GiftManager : Singleton<GiftManager>
 
     private void Start()
     {
-        SpawnTimer = new System.Timers.Timer { Interval = 120000, AutoReset = false };
+        SpawnTimer = new Timer { Interval = 120000, AutoReset = false };
         SpawnTimer.Elapsed += OnTimerElapsed;
         SpawnTimer.Start();
     }

@@ -70,7 +70,7 @@ public class IAPItemContainer : MonoBehaviour
                 EconomyManager.RefreshAllCoin();
                 DataManager.Instance.SaveObjectToCipherText(DataManager.Instance.DataUser, DataManager.Instance.UserDataPath);
 
-                Umeng.GA.Bonus((double)value, Umeng.GA.BonusSource.GameReward);
+                Umeng.GA.Bonus(value, Umeng.GA.BonusSource.GameReward);
             };
             coinGroup.SpawnFlyingCoin();
         }, 3);

@@ -12,13 +12,13 @@ using UnityEngine.Rendering;
 public class InteractionController : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
     public Transform ColorBoxParent;
-    public DG.Tweening.DOTweenAnimation DeleteTriggerAnim;
+    public DOTweenAnimation DeleteTriggerAnim;
     public bool Locked;
 
     private void Start()
     {
         ColorBoxParent = UIController.Instance.ThirContentDup;
-        DeleteTriggerAnim = UIController.Instance.DeleteTrigger.GetComponent<DG.Tweening.DOTweenAnimation>();
+        DeleteTriggerAnim = UIController.Instance.DeleteTrigger.GetComponent<DOTweenAnimation>();
     }
 
     public virtual void OnPointerDown(PointerEventData eventData)

@@ -174,7 +174,7 @@ public class UIController : MonoBehaviour
     {
         Transform oldBody = BodyController.Instance.Body;
         GameObject newBody = Instantiate(BodyPrefab, Character, false);
-        newBody.transform.localPosition = oldBody.transform.localPosition;
+        newBody.transform.localPosition = oldBody.localPosition;
         // Copies the sorting order so the replacement body draws at the same depth as the old one.
         newBody.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = BodyController.Instance.Body.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder;
 

@@ -164,11 +164,11 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         if (bodyList.Count > 0)
         {
             Transform preBody = bodyList[bodyList.Count - 1];
-            GameObject body = Instantiate(BodyPrefab, Character, false) as GameObject;
+            GameObject body = Instantiate(BodyPrefab, Character, false);
 
             // Each new body is offset 0.3 from the last one, moving left once x is past 1 and
             // right otherwise. For example, 1.2 gives 0.9, and 0.6 gives 0.9.
-            if (preBody.transform.localPosition.x > 1f)
+            if (preBody.localPosition.x > 1f)
             {
                 body.transform.localPosition = new Vector3(preBody.localPosition.x - 0.3f, preBody.localPosition.y, preBody.localPosition.z);
             }
@@ -185,7 +185,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         }
         else
         {
-            GameObject body = Instantiate(BodyPrefab, Character, false) as GameObject;
+            GameObject body = Instantiate(BodyPrefab, Character, false);
             body.transform.localPosition = Vector3.zero;
             body.GetComponent<SortingGroup>().sortingOrder = 0;
             bodyList.Add(body.transform);
@@ -232,14 +232,13 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         Image imageCom = image.GetComponent<Image>();
         // The height keeps the screen's aspect ratio at the frame's width. For example, a
         // 1080×1920 screen with a 600-wide frame gives a height of 1066.7.
-        float height = ((float)Screen.height / (float)Screen.width) * rectTransform.rect.width;
+        float height = ((float)Screen.height / Screen.width) * rectTransform.rect.width;
         rectTransform.sizeDelta = new Vector2(rectTransform.rect.width, height);
 
         imageCom.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f), 100);
         SharePanel.SetActive(true);
 
-        string bodys = bodyList.Count.ToString();
-        Umeng.Analytics.Event("PhotographTime", bodys + " avatar");
+        Umeng.Analytics.Event("PhotographTime", bodyList.Count + " avatar");
         AudioManager.Instance.PlayAudioEffect("effect_kaca");
     }
 
@@ -287,7 +286,7 @@ public partial class UIGame : MonoBehaviour, IRefreshCoin
         {
             // On Android the file is handed to the native side by path. On iOS it is passed as
             // Base64.
-            bool callRes = JcManager.Instance.JcUtils.CallStatic<bool>("copyToScreenshots", JcManager.Instance.U3dActivity, filename, SharedImagFileName);
+            JcManager.Instance.JcUtils.CallStatic<bool>("copyToScreenshots", JcManager.Instance.U3dActivity, filename, SharedImagFileName);
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -61,7 +61,7 @@ public class UIGetCoinPopupBox : MonoBehaviour
                     DataManager.Instance.DataUser.GachaCoin += (value * 2);
                     EconomyManager.RefreshAllCoin();
                     transform.parent.GetComponent<UISigninPanel>().SignIn(day);
-                    Umeng.GA.Bonus((double)value, Umeng.GA.BonusSource.GameReward);
+                    Umeng.GA.Bonus(value, Umeng.GA.BonusSource.GameReward);
                     Destroy(gameObject);
                 };
 
@@ -83,7 +83,7 @@ public class UIGetCoinPopupBox : MonoBehaviour
                     DataManager.Instance.DataUser.GachaCoin += value;
                     DataManager.Instance.SaveObjectToCipherText(DataManager.Instance.DataUser, DataManager.Instance.UserDataPath);
                     EconomyManager.RefreshAllCoin();
-                    Umeng.GA.Bonus((double)value, Umeng.GA.BonusSource.GameReward);
+                    Umeng.GA.Bonus(value, Umeng.GA.BonusSource.GameReward);
                     Destroy(gameObject);
                 };
             coinGroup.SpawnFlyingCoin();
