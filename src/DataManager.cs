@@ -276,12 +276,11 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes to the same path as TemplateLibraryPath, in plain JSON rather than ciphertext.
+    /// Writes to TemplateLibraryPath, in plain JSON rather than ciphertext.
     /// </summary>
     public void SaveTemplateLibrary()
     {
-        string path = Application.persistentDataPath + "/TemplateLibrary.json";
-        File.WriteAllText(path, JsonMapper.ToJson(DataTemplateLibrary));
+        File.WriteAllText(TemplateLibraryPath, JsonMapper.ToJson(DataTemplateLibrary));
     }
 
     public void SaveLateTemplate(Template template)

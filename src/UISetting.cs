@@ -40,11 +40,11 @@ public class UISetting : MonoBehaviour
     {
         if(Application.platform == RuntimePlatform.Android)
         {
-            JcManager.Instance.JcUtils.CallStatic("openThirdApp", JcManager.Instance.U3dActivity, "fb://group/100000000000001", "https://www.facebook.com/groups/100000000000001");
+            JcManager.Instance.JcUtils.CallStatic("openThirdApp", JcManager.Instance.U3dActivity, DataManager.FbClientUri, DataManager.FbBrowserUri);
         }
         else if(Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            Singleton<OcManager>.Instance.OpenOtherApp("fb://", "fb://profile/100000000000001", "https://www.facebook.com/groups/100000000000001");
+            Singleton<OcManager>.Instance.OpenOtherApp("fb://", "fb://profile/100000000000001", DataManager.FbBrowserUri);
         }
 
     
