@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-public class RuleTests2 : UiTest
+public class RewardRuleTests : UiTest
 {
     [Fact]
     public void SignInIsOncePerDayAndDayFifteenCompletesTheCycle()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RuleTests1 : DressUpTest
+public class DressUpRuleTests : DressUpTest
 {
     private static string[] Ids(BaseModel[] props) => props.Select(p => p.Id).ToArray();
 
