@@ -29,8 +29,7 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            upperTran = Body.Find("Clothes/Upper");
-            return upperTran;
+            return Body.Find("Clothes/Upper");
         }
     }
 
@@ -38,8 +37,7 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            lowerTran = Body.Find("Clothes/Lower");
-            return lowerTran;
+            return Body.Find("Clothes/Lower");
         }
     }
 
@@ -47,8 +45,7 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            pantsTran = Body.Find("Clothes/Pants");
-            return pantsTran;
+            return Body.Find("Clothes/Pants");
         }
     }
 
@@ -56,8 +53,7 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            dressTran = Body.Find("Clothes/Dress");
-            return dressTran;
+            return Body.Find("Clothes/Dress");
         }
     }
 
@@ -82,8 +78,7 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            outerTran = Body.Find("Clothes/Outer");
-            return outerTran;
+            return Body.Find("Clothes/Outer");
         }
     }
 
@@ -91,27 +86,16 @@ public class BodyController : MonoBehaviour
     {
         get
         {
-            eyeTran = Body.Find("Faces/Eye");
-            return eyeTran;
+            return Body.Find("Faces/Eye");
         }
     }
     public ColorLump CurrentLump
     {
         get
         {
-            currentLump = Body.GetComponent<Recorder>().CurrentLump;
-            return currentLump;
+            return Body.GetComponent<Recorder>().CurrentLump;
         }
     }
-
-
-    private ColorLump currentLump;
-    private Transform upperTran;
-    private Transform lowerTran;
-    private Transform pantsTran;
-    private Transform dressTran;
-    private Transform outerTran;
-    private Transform eyeTran;
 
     private Transform[] garment = new Transform[4];
 
