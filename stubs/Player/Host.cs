@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's host side: starts the scene on a data folder and platform, runs frames and
-// carries out the typed commands (DESIGN §6), printing what show and tree find.
+// carries out the typed commands (listed in the README), printing what show and tree find.
 using System;
 using System.Diagnostics;
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: the start. Builds the scene, runs frames in real time and reads the typed
-// commands of DESIGN §6 from standard input, one a line. Options: --data DIR, --platform Android|IPhonePlayer.
+// commands listed in the README from standard input, one a line. Options: --data DIR, --platform Android|IPhonePlayer.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
